@@ -1,0 +1,14 @@
+namespace VMSCore.Helper
+{
+    internal static class Enumerations
+    {
+        internal enum Api
+        {
+            Ping,
+            OrderAck,
+            OrderPick,
+            OrderAccept,
+            OrderReject
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace VMSCore.ViewModel
+{
+    public class FailOrder
+    {
+    }
+}
