@@ -62,20 +62,23 @@ namespace VMSCore.Tests
                 BaseInfo.ChangeToken += token => changed = token;
                 BaseInfo.ExpiredRefreshToken += expired => BaseInfo.Token = "fresh";
                 BaseInfo.Token = "stale";
-                BaseInfo.PingStatusInterval = 1000;
                 new BaseInfo(1, "old", "POS", "mqtt", "0.9");
                 new BaseInfo(7, "dev-1", "POS", "mqtt", "1.2");
+                BaseInfo.PingStatusInterval = 1000;
 
-                HttpListenerContext first = NextPing(listener);
-                Assert.Equal("vendorId=7&deviceId=dev-1&deviceType=POS&brokerType=mqtt&appVersion=1.2",
-                    new StreamReader(first.Request.InputStream).ReadToEnd());
-                Assert.Equal("Bearer stale", first.Request.Headers["Authorization"]);
-                first.Response.StatusCode = 401;
-                first.Response.Close();
-
-                HttpListenerContext second = NextPing(listener);
-                second.Response.Close();
-                Assert.Equal("Bearer fresh", second.Request.Headers["Authorization"]);
+                string body;
+                HttpListenerContext ping = NextPing(listener, out body);
+                Assert.Equal("vendorId=7&deviceId=dev-1&deviceType=POS&brokerType=mqtt&appVersion=1.2", body);
+                Assert.Equal("Bearer stale", ping.Request.Headers["Authorization"]);
+                // A ping that left before the first 401 came back still carries the stale token.
+                for (int i = 0; i < 5 && ping.Request.Headers["Authorization"] == "Bearer stale"; i++)
+                {
+                    ping.Response.StatusCode = 401;
+                    ping.Response.Close();
+                    ping = NextPing(listener, out body);
+                }
+                ping.Response.Close();
+                Assert.Equal("Bearer fresh", ping.Request.Headers["Authorization"]);
                 Assert.Equal("fresh", changed);
                 Assert.True(BaseInfo.ExpiredToken);
             }
@@ -142,10 +145,11 @@ namespace VMSCore.Tests
             Assert.Equal("Order", BaseInfo.CustomerService.GetKeyOrder());
         }
 
-        private static HttpListenerContext NextPing(HttpListener listener)
+        private static HttpListenerContext NextPing(HttpListener listener, out string body)
         {
             var next = listener.GetContextAsync();
             Assert.True(next.Wait(10000), "no ping came");
+            body = new StreamReader(next.Result.Request.InputStream).ReadToEnd();
             return next.Result;
         }
     }
