@@ -10,7 +10,7 @@ namespace VMSCore.Helper
     public class BaseInfo
     {
         private static string _token;
-        private static bool _expiredtoken;
+        private static bool _expiredToken;
 
         #region Properties
 
@@ -116,11 +116,11 @@ namespace VMSCore.Helper
         public static event Action<bool> ExpiredRefreshToken;
         internal static bool ExpiredToken
         {
-            get { return _expiredtoken; }
+            get { return _expiredToken; }
             set
             {
-                _expiredtoken = value;
-                ExpiredRefreshToken?.Invoke(_expiredtoken);
+                _expiredToken = value;
+                ExpiredRefreshToken?.Invoke(_expiredToken);
             }
         }
 
