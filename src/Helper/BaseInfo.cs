@@ -76,7 +76,7 @@ namespace VMSCore.Helper
         private void SendPingTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             var bw = new BackgroundWorker();
-            bw.DoWork += (by, i) => { SendPing(); };
+            bw.DoWork += (worker, args) => { SendPing(); };
             bw.RunWorkerAsync();
         }
 
