@@ -228,15 +228,15 @@ namespace VMSCore.Helper
             {
                 return "4.6 RC";
             }
-            if ((releaseKey >= 379893))
+            if (releaseKey >= 379893)
             {
                 return "4.5.2";
             }
-            if ((releaseKey >= 378675))
+            if (releaseKey >= 378675)
             {
                 return "4.5.1";
             }
-            if ((releaseKey >= 378389))
+            if (releaseKey >= 378389)
             {
                 return "4.5";
             }
